@@ -48,9 +48,10 @@ namespace BranoTor.Tests
             {
                 form.Show();
                 TextBox[] boxes = Ui.All<TextBox>(form);
-                boxes[0].ForeColor = boxes[1].ForeColor = LauncherTheme.Text;
-                boxes[0].Text = "1280";
+                boxes[1].Focus();
                 boxes[1].Text = "720";
+                boxes[0].Focus();
+                boxes[0].Text = "1280";
                 Ui.Click(form, "Save");
             }
             Assert.Equal("1280x720", Saved("resolution.txt"));
