@@ -39,10 +39,11 @@ namespace BranoTor.Tests
             {
                 try
                 {
-                    Xdotool("search --sync --onlyvisible --pid " + first.Id + " --name ^BranoTor$");
+                    // Mono names its first window after the process, once the duplicate check is behind it.
+                    Xdotool("search --sync --all --pid " + first.Id + " --name ^BranoTor$");
                     using (Process second = StartLauncher())
                     {
-                        Xdotool("search --sync --onlyvisible --pid " + second.Id + " --name ^Warning$ sleep 1 mousemove --window %1 160 106 click 1");
+                        Xdotool("search --sync --onlyvisible --name ^Warning$ sleep 1 mousemove --window %1 160 106 click 1");
                         Assert.True(second.WaitForExit(20000));
                         Assert.False(first.HasExited);
                     }
