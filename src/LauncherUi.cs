@@ -128,8 +128,9 @@ public class DarkTabControl : TabControl
         }
 
         // Headers sit on one row of equal height, so the first tab's bottom marks where the page
-        // area starts, and everything below it is repainted dark.
-        Rectangle pageRect = new Rectangle(0, GetTabRect(0).Bottom, Width, Height - GetTabRect(0).Bottom);
+        // area starts, and everything below it is repainted dark. With no tabs it starts at the top.
+        int pageTop = TabCount > 0 ? GetTabRect(0).Bottom : 0;
+        Rectangle pageRect = new Rectangle(0, pageTop, Width, Height - pageTop);
         using (Brush pageBrush = new SolidBrush(BranoTor.LauncherTheme.Background))
         {
             e.Graphics.FillRectangle(pageBrush, pageRect);

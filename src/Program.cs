@@ -20,12 +20,14 @@ namespace BranoTor
             }
 
             const string mutexName = @"BranoTorMutex";
-            // The mutex is held until Application.Run returns. The duplicate test counts processes
-            // sharing this executable's name, which includes this one, hence more than one.
+            // The mutex is held until Application.Run returns; one that already existed means the
+            // launcher is already running. Mono's named mutexes are not shared between processes, so
+            // there the test counts processes sharing this executable's name, which includes this
+            // one, hence more than one.
             using (Mutex singleInstance = new Mutex(true, mutexName, out bool createdNew))
             {
-                // Another process with the same name means the launcher is already running.
-                if (Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Length > 1)
+                if (Type.GetType("Mono.Runtime") == null ? !createdNew :
+                    Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Length > 1)
                 {
                     CustomMessageBox.ShowBox("The launcher is already running.", "Warning");
                     return;

@@ -97,7 +97,7 @@ namespace BranoTor
                 ForeColor = LauncherTheme.Text
             };
 
-            Button btnSave = new Button { Text = "Save", Left = 60, Width = 80, Top = 150, DialogResult = DialogResult.OK, FlatStyle = FlatStyle.Flat, BackColor = LauncherTheme.Gold, ForeColor = LauncherTheme.Text };
+            Button btnSave = new Button { Text = "Save", Left = 60, Width = 80, Top = 150, FlatStyle = FlatStyle.Flat, BackColor = LauncherTheme.Gold, ForeColor = LauncherTheme.Text };
             Button btnCancel = new Button { Text = "Cancel", Left = 160, Width = 80, Top = 150, DialogResult = DialogResult.Cancel, FlatStyle = FlatStyle.Flat, BackColor = LauncherTheme.Gold, ForeColor = LauncherTheme.Text };
 
             LauncherTheme.StylePrimaryButton(btnSave);

@@ -108,7 +108,7 @@ namespace BranoTor.Tests
                     Ui.All<TextBox>(dialog)[0].Text = "wide";
                     Ui.WhenShown("Invalid resolution", warning => { refused = true; warning.Close(); });
                     Ui.Click(dialog, "Save");
-                    Assert.True(dialog.Visible);
+                    Assert.Equal(DialogResult.None, dialog.DialogResult);
                     Ui.Click(dialog, "Cancel");
                 });
 
