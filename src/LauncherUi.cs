@@ -87,7 +87,6 @@ public class DarkTabControl : TabControl
         e.Graphics.Clear(BranoTor.LauncherTheme.Background);
 
         e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-        e.Graphics.Clear(BranoTor.LauncherTheme.Background);
 
         // The selected tab gets a gold gradient with dark ink text and a stronger sheen. Other
         // tabs get a dark gradient with normal text.
