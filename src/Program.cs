@@ -1,4 +1,3 @@
-using BranoTor;
 using System;
 using System.Diagnostics;
 using System.Security.Principal;

@@ -104,7 +104,7 @@ namespace BranoTor
             LauncherTheme.StyleSecondaryButton(btnCancel);
 
             Action applyFullscreenResolution = delegate() {
-                System.Drawing.Size fullRes = DisplayResolution.GetPrimaryScreenResolution(this);
+                Size fullRes = DisplayResolution.GetPrimaryScreenResolution(this);
                 txtWidth.Text = fullRes.Width.ToString();
                 txtHeight.Text = fullRes.Height.ToString();
                 // Clears the gray placeholder marker; otherwise Save would swap these screen
